@@ -375,7 +375,7 @@ namespace EmailControl
                 // CreateDirectory does nothing if the folder already exists, and it makes sure the
                 // relative path below is valid before the notes file for this ID is removed.
                 Directory.CreateDirectory("Database");
-                if (File.Exists("Database\\" + FileID + ".txt")) File.Delete("Database\\" + FileID + ".txt");
+                if (File.Exists(Path.Combine("Database", FileID + ".txt"))) File.Delete(Path.Combine("Database", FileID + ".txt"));
             }
             catch
             {
@@ -643,14 +643,12 @@ namespace EmailControl
                     conn.Close();
                 }
                 conn.Open();
-                // Starting from SentDateTable means only entries with at least one sent date
-                // appear, and an entry with several sent rows appears once per sent row,
-                // multiplied again by its due and deadline rows.
-                cmd = new SqlCommand("SELECT i.ID,i.University,i.Email_address,i.Professor,i.RI,i.RegDate,d.DeadDate,i.MoreDesc,due.DueDate FROM SentDateTable s "
-                    + "LEFT JOIN InfoTable i ON s.ID = i.ID "
-                    + "LEFT JOIN DueDateTable due ON s.ID = due.ID "
-                    + "LEFT JOIN DeadDateTable d ON s.ID = d.ID "
-                    + "where i.ID not in(Select ID from ReceiveDateTable)", conn);
+                // Only entries with at least one sent date appear, each once per due and deadline
+                // row as in the other lists, however many sent rows it has.
+                cmd = new SqlCommand("SELECT i.ID,i.University,i.Email_address,i.Professor,i.RI,i.RegDate,d.DeadDate,i.MoreDesc,due.DueDate FROM InfoTable i "
+                    + "LEFT JOIN DueDateTable due ON i.ID = due.ID "
+                    + "LEFT JOIN DeadDateTable d ON i.ID = d.ID "
+                    + "where i.ID in(Select ID from SentDateTable) and i.ID not in(Select ID from ReceiveDateTable)", conn);
                 cmd.ExecuteNonQuery();
 
                 adapter = new SqlDataAdapter(cmd);
