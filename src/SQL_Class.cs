@@ -208,8 +208,9 @@ namespace EmailControl
                 cmd.Dispose();
 
                 //insert DeadDateTable
+                // Matches come in ID order, so the ID kept is that of the newest entry.
                 SqlCommand DateGet = new SqlCommand("select ID from [InfoTable] where Email_address=@EmailAdd and University=@Uni"
-                    + " and RI=@RI and RegDate=@RegDate", conn);
+                    + " and RI=@RI and RegDate=@RegDate order by ID", conn);
                 DateGet.Parameters.AddWithValue("@EmailAdd", EmailAdd);
                 DateGet.Parameters.AddWithValue("@Uni", Uni);
                 DateGet.Parameters.AddWithValue("@RI", RI);
@@ -686,9 +687,10 @@ namespace EmailControl
                 conn.Open();
                 // This repeats the ID lookup from sql_InsertData and only finds the entry on the
                 // day it was registered, since RegDate is matched against today; Prof, MoreDesc,
-                // deadDate, deadValid and SetDate take no part in the query.
+                // deadDate, deadValid and SetDate take no part in the query. Matches come in ID
+                // order, so the ID returned is that of the newest entry.
                 SqlCommand DateGet = new SqlCommand("select ID from [InfoTable] where Email_address=@EmailAdd and University=@Uni"
-                        + " and RI=@RI and RegDate=@RegDate", conn);
+                        + " and RI=@RI and RegDate=@RegDate order by ID", conn);
                 DateGet.Parameters.AddWithValue("@EmailAdd", EmailAdd);
                 DateGet.Parameters.AddWithValue("@Uni", Uni);
                 DateGet.Parameters.AddWithValue("@RI", RI);
