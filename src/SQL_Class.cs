@@ -19,7 +19,7 @@ namespace EmailControl
         /// </summary>
         SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["EmailControl.Properties.Settings.ApplyEmailConnectionString"].ConnectionString);
 
-        public void data_search(DataGridView dgv, string tb, string sf)
+        public void data_search(DataGridView dgv, string SearchText, string SearchField)
         {
             SqlCommand cmd;
             SqlDataAdapter adapter;
@@ -35,8 +35,8 @@ namespace EmailControl
                 cmd = new SqlCommand("SELECT i.ID,i.University,i.Email_address,i.Professor,i.RI,i.RegDate,d.DeadDate,i.MoreDesc,s.DueDate " +
                     "FROM InfoTable i " +
                     "LEFT JOIN DeadDateTable d ON i.ID = d.ID " +
-                    "LEFT JOIN DueDateTable s ON i.ID = s.ID where i." + sf + " like N'%' + @Search + N'%'", conn);
-                cmd.Parameters.AddWithValue("@Search", tb);
+                    "LEFT JOIN DueDateTable s ON i.ID = s.ID where i." + SearchField + " like N'%' + @Search + N'%'", conn);
+                cmd.Parameters.AddWithValue("@Search", SearchText);
                 // This runs the SELECT once and throws the results away; the adapter below runs it
                 // again to fill the table.
                 cmd.ExecuteNonQuery();
@@ -66,7 +66,7 @@ namespace EmailControl
             }
         }
 
-        public void DueDate_search(DataGridView dgv, string dt, string dTable, string dColumn)
+        public void DueDate_search(DataGridView dgv, string DateValue, string dTable, string dColumn)
         {
             SqlCommand cmd; SqlDataAdapter adapter; DataTable data;
 
@@ -81,7 +81,7 @@ namespace EmailControl
                     "FROM InfoTable i " +
                     "LEFT JOIN DeadDateTable d ON i.ID = d.ID " +
                     "LEFT JOIN DueDateTable s ON i.ID = s.ID where i.ID in(Select ID from " + dTable + " where " + dColumn + "=@DateValue)", conn);
-                cmd.Parameters.AddWithValue("@DateValue", dt);
+                cmd.Parameters.AddWithValue("@DateValue", DateValue);
                 cmd.ExecuteNonQuery();
 
                 adapter = new SqlDataAdapter(cmd);
