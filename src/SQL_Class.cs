@@ -209,18 +209,18 @@ namespace EmailControl
 
                 //insert DeadDateTable
                 // Matches come in ID order, so the ID kept is that of the newest entry.
-                SqlCommand DateGet = new SqlCommand("select ID from [InfoTable] where Email_address=@EmailAdd and University=@Uni"
+                SqlCommand IDGet = new SqlCommand("select ID from [InfoTable] where Email_address=@EmailAdd and University=@Uni"
                     + " and RI=@RI and RegDate=@RegDate order by ID", conn);
-                DateGet.Parameters.AddWithValue("@EmailAdd", EmailAdd);
-                DateGet.Parameters.AddWithValue("@Uni", Uni);
-                DateGet.Parameters.AddWithValue("@RI", RI);
-                DateGet.Parameters.AddWithValue("@RegDate", DateTime.Today.Date.ToString("yyyy/MM/dd"));
-                SqlDataReader oReader = DateGet.ExecuteReader();
+                IDGet.Parameters.AddWithValue("@EmailAdd", EmailAdd);
+                IDGet.Parameters.AddWithValue("@Uni", Uni);
+                IDGet.Parameters.AddWithValue("@RI", RI);
+                IDGet.Parameters.AddWithValue("@RegDate", DateTime.Today.Date.ToString("yyyy/MM/dd"));
+                SqlDataReader oReader = IDGet.ExecuteReader();
                 while (oReader.Read())
                 {
                     FileID = oReader[0].ToString();
                 }
-                DateGet.Dispose();
+                IDGet.Dispose();
                 oReader.Dispose();
 
                 SqlCommand cmdDDTsave =
@@ -299,8 +299,8 @@ namespace EmailControl
                     conn.Close();
                 }
                 conn.Open();
-                SqlCommand DateGet = new SqlCommand("Select Status from StatusTable", conn);
-                SqlDataReader oReader = DateGet.ExecuteReader();
+                SqlCommand StatusGet = new SqlCommand("Select Status from StatusTable", conn);
+                SqlDataReader oReader = StatusGet.ExecuteReader();
                 while (oReader.Read())
                 {
                     // Items are appended without clearing the list, so calling this twice on the
@@ -308,7 +308,7 @@ namespace EmailControl
                     cmbStatus.Items.Add(oReader[0].ToString());
                 }
                 oReader.Dispose();
-                DateGet.Dispose();
+                StatusGet.Dispose();
             }
             catch
             {
@@ -330,9 +330,9 @@ namespace EmailControl
                     conn.Close();
                 }
                 conn.Open();
-                SqlCommand DateGet = new SqlCommand("Select StatusID from EmailStatusTable where ID=@FileID", conn);
-                DateGet.Parameters.AddWithValue("@FileID", FileID);
-                SqlDataReader oReader = DateGet.ExecuteReader();
+                SqlCommand StatusGet = new SqlCommand("Select StatusID from EmailStatusTable where ID=@FileID", conn);
+                StatusGet.Parameters.AddWithValue("@FileID", FileID);
+                SqlDataReader oReader = StatusGet.ExecuteReader();
                 if (oReader.HasRows)
                 {
                     // If several status rows exist for the ID, the last one read wins.
@@ -344,7 +344,7 @@ namespace EmailControl
                 }
                 else result = 0;
                 oReader.Dispose();
-                DateGet.Dispose();
+                StatusGet.Dispose();
             }
             catch
             {
@@ -689,18 +689,18 @@ namespace EmailControl
                 // day it was registered, since RegDate is matched against today; Prof, MoreDesc,
                 // deadDate, deadValid and SetDate take no part in the query. Matches come in ID
                 // order, so the ID returned is that of the newest entry.
-                SqlCommand DateGet = new SqlCommand("select ID from [InfoTable] where Email_address=@EmailAdd and University=@Uni"
+                SqlCommand IDGet = new SqlCommand("select ID from [InfoTable] where Email_address=@EmailAdd and University=@Uni"
                         + " and RI=@RI and RegDate=@RegDate order by ID", conn);
-                DateGet.Parameters.AddWithValue("@EmailAdd", EmailAdd);
-                DateGet.Parameters.AddWithValue("@Uni", Uni);
-                DateGet.Parameters.AddWithValue("@RI", RI);
-                DateGet.Parameters.AddWithValue("@RegDate", DateTime.Today.Date.ToString("yyyy/MM/dd"));
-                SqlDataReader oReader = DateGet.ExecuteReader();
+                IDGet.Parameters.AddWithValue("@EmailAdd", EmailAdd);
+                IDGet.Parameters.AddWithValue("@Uni", Uni);
+                IDGet.Parameters.AddWithValue("@RI", RI);
+                IDGet.Parameters.AddWithValue("@RegDate", DateTime.Today.Date.ToString("yyyy/MM/dd"));
+                SqlDataReader oReader = IDGet.ExecuteReader();
                 while (oReader.Read())
                 {
                     FileID = oReader[0].ToString();
                 }
-                DateGet.Dispose();
+                IDGet.Dispose();
                 oReader.Dispose();
                 return FileID;
             }
