@@ -41,7 +41,7 @@ namespace EmailControl.Tests
         }
     }
 
-    public sealed class JobTests : IClassFixture<StandIn>, IDisposable
+    public sealed class EmailControlTests : IClassFixture<StandIn>, IDisposable
     {
         static readonly string[] EntryTables = { "SentDateTable", "ReceiveDateTable", "DueDateTable", "DeadDateTable", "EmailStatusTable" };
         readonly SQL_Class sql = new SQL_Class();
@@ -50,7 +50,7 @@ namespace EmailControl.Tests
         readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 20 };
         readonly List<string> captions = new List<string>();
 
-        public JobTests()
+        public EmailControlTests()
         {
             closer.Tick += (sender, e) =>
             {
